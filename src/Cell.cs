@@ -123,7 +123,7 @@ public class Cell : MonoBehaviour
                     if (GameController.Instance.getPlayerByGenome(genome) != null)
                         GameController.Instance.getPlayerByGenome(genome).PlayerGameStats.VirionsKilled += 1;
                     StopCoroutine("Replicate");
-                    CellGenome = new Genome();
+                    CellGenome = CellsController.Instance.genericGenome;
                     _cellVirionsCount = 0;
                 }
                 else if ((attackValue - Mathf.Abs(fighterDelendenBonus - 1f)) < _cellVirionsCount)

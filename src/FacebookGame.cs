@@ -383,8 +383,27 @@ public class FacebookGame : Singleton<FacebookGame>
         Debug.Log("FB PostStorie Result:" + result.Text);
     }
 
+    /// <summary>
+    /// When signed out, it queues INVITE_FRIENDS and starts login; LoginCallback then calls this
+    /// method again.
+    /// </summary>
     public void inviteFriends()
     {
+        if (FB.IsLoggedIn)
+        {
+            FB.AppRequest(
+                message: "Come and play with me!",
+                title: "Invite your friends",
+                callback: inviteFriendsCallback
+            );
+
+            nextAction = NextAction.NONE;
+        }
+        else
+        {
+            nextAction = NextAction.INVITE_FRIENDS;
+            fbLogin();
+        }
     }
 
     /// <summary>

@@ -1,0 +1,104 @@
+using UnityEngine;
+using Xunit;
+
+public class EndTests : SceneTest
+{
+    private static DataMaps Maps
+    {
+        get { return GameController.Instance.dataMaps; }
+    }
+
+    private static void Calculate()
+    {
+        // A win that meets none of the repeatable achievements.
+        var stats = new GameStats { Win = 1, TimePlayed = 60, CellsLost = 1, TotalCells = 5 };
+        Object.FindObjectOfType<AchievmentsController>().calculateAchievments(stats);
+    }
+
+    private static bool Acquired(string id)
+    {
+        return Object.FindObjectOfType<AchievmentsController>().acquiredAchievements.Exists(a => a.AchievementIdIOS == id);
+    }
+
+    [Fact]
+    public void AWonBattleUpdatesTheTotalsAndReportsItsAchievements()
+    {
+        Start(1);
+        Call("AndroidGame", "Authenticate");
+        Call("FacebookGame", "fbLogin");
+        Cell(1).VirionsCount = 100;
+        Tap(Cell(1));
+        Tap(Cell(7));
+        Scene.Wait(15);
+
+        GameStats stats = GameController.Instance.RealPlayer.PlayerGameStats;
+        Assert.False(GameController.Instance.gameStarted);
+        Assert.Equal(1, stats.Win);
+        Assert.Equal(1, Maps.TotalWins);
+        Assert.Equal(1, Maps.ProgressWins);
+        Assert.Equal(stats.VirionsSpawned, Maps.TotalVirions);
+        Assert.Equal(stats.CellsCaptured, Maps.TotalCapturedCells);
+        string text = log.ToString();
+        Assert.Contains("Win 1, TotalWins 1", text);
+        Assert.Contains("achievement PLAY_GAMES_ACHIEVEMENT_ID_11 +10 steps", text);
+        Assert.Contains("score " + stats.Score + " reported", text);
+        Assert.Contains("FB Post LvlComplete:1", text);
+    }
+
+    [Fact]
+    public void ALostBattleEndsTheWinsInARowAndReportsNothing()
+    {
+        Start(1);
+        Call("AndroidGame", "Authenticate");
+        Maps.ProgressWins = 2;
+        Cell(1).VirionsCount = 0;
+        Cell(1).CellGetAttacked(Cell(7).CellGenome, 1f);
+        Scene.Wait(1);
+
+        Assert.False(GameController.Instance.gameStarted);
+        Assert.Equal(0, GameController.Instance.RealPlayer.PlayerGameStats.Win);
+        Assert.Equal(0, Maps.ProgressWins);
+        Assert.Equal(0, Maps.TotalWins);
+        Assert.Contains("Win 0", log.ToString());
+        Assert.DoesNotContain("Google Play: achievement", log.ToString());
+        Assert.DoesNotContain("Google Play: score", log.ToString());
+    }
+
+    [Fact]
+    public void AStepUnderOnePointRollsBackAndBuildsUpUntilItReports()
+    {
+        Start(1);
+        Call("AndroidGame", "Authenticate");
+        Maps.TotalWins = 4;
+        Calculate();
+        Assert.DoesNotContain("PLAY_GAMES_ACHIEVEMENT_ID_15 +", log.ToString());
+
+        Maps.TotalWins = 5;
+        Calculate();
+        Assert.Contains("PLAY_GAMES_ACHIEVEMENT_ID_15 +1 steps", log.ToString());
+    }
+
+    [Fact]
+    public void AReachedTierUnlocksOnceAndNeverAgain()
+    {
+        Start(1);
+        Maps.TotalWins = 10;
+        Calculate();
+        Assert.True(Acquired("ac_win_10"));
+
+        Maps.TotalWins = 11;
+        Calculate();
+        Assert.False(Acquired("ac_win_10"));
+    }
+
+    [Fact]
+    public void ThreeWinsInARowReportTheWinRowAndRestartTheCount()
+    {
+        Start(1);
+        Maps.ProgressWins = 3;
+        Calculate();
+
+        Assert.True(Acquired("ac_winrow_loop"));
+        Assert.Equal(0, Maps.ProgressWins);
+    }
+}
