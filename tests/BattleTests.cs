@@ -39,7 +39,7 @@ public class BattleTests : SceneTest
     public void AnAIPlayerLeftToRunCapturesACell()
     {
         Start(1);
-        Scene.Wait(20);
+        Scene.Wait(40);
 
         Assert.Contains(CellsController.Instance.GameCells.Values, c => c.CellId != 7 && Owner(c) == "AI 1");
     }

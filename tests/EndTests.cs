@@ -1,3 +1,5 @@
+using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -27,21 +29,35 @@ public class EndTests : SceneTest
         Call("AndroidGame", "Authenticate");
         Call("FacebookGame", "fbLogin");
         Cell(1).VirionsCount = 100;
-        Tap(Cell(1));
-        Tap(Cell(7));
-        Scene.Wait(15);
+        for (int i = 0; i < 20 && GameController.Instance.gameStarted; i++)
+        {
+            // A drag over every cell of the player's, let go on a cell of the AI's.
+            Cell target = CellsController.Instance.GameCells.Values.FirstOrDefault(c => Owner(c) == "AI 1");
+            if (target != null)
+            {
+                Cell[] mine = CellsController.Instance.getCellsByOwner(GameController.Instance.RealPlayer).ToArray();
+                Touch("down", mine[0].position.x, mine[0].position.y);
+                foreach (Cell cell in mine)
+                {
+                    Touch("move", cell.position.x, cell.position.y);
+                }
+                Touch("up", target.position.x, target.position.y);
+            }
+            Scene.Wait(2);
+        }
 
-        GameStats stats = GameController.Instance.RealPlayer.PlayerGameStats;
         Assert.False(GameController.Instance.gameStarted);
-        Assert.Equal(1, stats.Win);
+        Assert.Equal(1, GameController.Instance.RealPlayer.PlayerGameStats.Win);
         Assert.Equal(1, Maps.TotalWins);
         Assert.Equal(1, Maps.ProgressWins);
-        Assert.Equal(stats.VirionsSpawned, Maps.TotalVirions);
-        Assert.Equal(stats.CellsCaptured, Maps.TotalCapturedCells);
+        // The stats as the battle ended; the player's cells replicate on.
         string text = log.ToString();
-        Assert.Contains("Win 1, TotalWins 1", text);
+        Match end = Regex.Match(text, "Win 1, TotalWins 1, SCORE:(\\d+), Virions spawned: (\\d+),.* Cells Captured: (\\d+),");
+        Assert.True(end.Success);
+        Assert.Equal(end.Groups[2].Value, Maps.TotalVirions.ToString());
+        Assert.Equal(end.Groups[3].Value, Maps.TotalCapturedCells.ToString());
         Assert.Contains("achievement PLAY_GAMES_ACHIEVEMENT_ID_11 +10 steps", text);
-        Assert.Contains("score " + stats.Score + " reported", text);
+        Assert.Contains("score " + end.Groups[1].Value + " reported", text);
         Assert.Contains("FB Post LvlComplete:1", text);
     }
 
