@@ -35,13 +35,7 @@ public class EndTests : SceneTest
             Cell target = CellsController.Instance.GameCells.Values.FirstOrDefault(c => Owner(c) == "AI 1");
             if (target != null)
             {
-                Cell[] mine = CellsController.Instance.getCellsByOwner(GameController.Instance.RealPlayer).ToArray();
-                Touch("down", mine[0].position.x, mine[0].position.y);
-                foreach (Cell cell in mine)
-                {
-                    Touch("move", cell.position.x, cell.position.y);
-                }
-                Touch("up", target.position.x, target.position.y);
+                Drag(CellsController.Instance.getCellsByOwner(GameController.Instance.RealPlayer).Concat(new[] { target }).ToArray());
             }
             Scene.Wait(2);
         }

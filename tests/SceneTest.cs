@@ -50,6 +50,17 @@ public abstract class SceneTest : IDisposable
         Scene.Finger(phase, x, y);
     }
 
+    /// <summary>A finger down on the first cell, over each but the last, up on the last.</summary>
+    protected static void Drag(params Cell[] cells)
+    {
+        Touch("down", cells[0].position.x, cells[0].position.y);
+        for (int i = 0; i < cells.Length - 1; i++)
+        {
+            Touch("move", cells[i].position.x, cells[i].position.y);
+        }
+        Touch("up", cells[cells.Length - 1].position.x, cells[cells.Length - 1].position.y);
+    }
+
     protected static void Tap(float x, float y)
     {
         Scene.Finger("down", x, y);

@@ -6,12 +6,7 @@ public class TutorialTests : SceneTest
 {
     private static void Drag(params int[] cells)
     {
-        Touch("down", Cell(cells[0]).position.x, Cell(cells[0]).position.y);
-        foreach (int id in cells.Take(cells.Length - 1))
-        {
-            Touch("move", Cell(id).position.x, Cell(id).position.y);
-        }
-        Touch("up", Cell(cells.Last()).position.x, Cell(cells.Last()).position.y);
+        SceneTest.Drag(cells.Select(Cell).ToArray());
     }
 
     [Fact]

@@ -238,13 +238,19 @@ namespace UnityEngine
             {
                 if (o is Component && !(o is Transform)) added.Add((Component) o);
             }
+            Awaken(added);
+            return copy;
+        }
+
+        /// <summary>Awake for each new component, then OnEnable for those active and enabled.</summary>
+        internal static void Awaken(List<Component> added)
+        {
             foreach (Component c in added) Call(c, "Awake");
             foreach (Component c in added)
             {
                 Behaviour b = c as Behaviour;
                 if (b != null && b.enabled && c.gameObject.activeInHierarchy) Call(c, "OnEnable");
             }
-            return copy;
         }
 
         private static GameObject CloneTree(GameObject source, Dictionary<Object, Object> map)

@@ -147,9 +147,7 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             Component c = Engine.Attach(this, type);
-            Engine.Call(c, "Awake");
-            Behaviour b = c as Behaviour;
-            if (b != null && b.enabled && activeInHierarchy) Engine.Call(c, "OnEnable");
+            Engine.Awaken(new List<Component> { c });
             return c;
         }
 
