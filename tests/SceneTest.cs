@@ -45,20 +45,15 @@ public abstract class SceneTest : IDisposable
         return owner != null ? owner.PlayerName : "neutral";
     }
 
-    protected static void Touch(string phase, float x, float y)
-    {
-        Scene.Finger(phase, x, y);
-    }
-
     /// <summary>A finger down on the first cell, over each but the last, up on the last.</summary>
     protected static void Drag(params Cell[] cells)
     {
-        Touch("down", cells[0].position.x, cells[0].position.y);
+        Scene.Finger("down", cells[0].position.x, cells[0].position.y);
         for (int i = 0; i < cells.Length - 1; i++)
         {
-            Touch("move", cells[i].position.x, cells[i].position.y);
+            Scene.Finger("move", cells[i].position.x, cells[i].position.y);
         }
-        Touch("up", cells[cells.Length - 1].position.x, cells[cells.Length - 1].position.y);
+        Scene.Finger("up", cells[cells.Length - 1].position.x, cells[cells.Length - 1].position.y);
     }
 
     protected static void Tap(float x, float y)
