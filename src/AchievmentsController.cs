@@ -79,7 +79,7 @@ public class AchievmentsController:MonoBehaviour
 			Singleton<FacebookGame>.Instance.postRAchievementStorie(getAchievementByIosId("ac_allhosts_loop").AchievementIdFacebook);
 		}
 
-		if (gs.TimePlayed <= 25) 
+		if (gs.Win == 1 && gs.TimePlayed <= 25) 
 		{
 			reportAchievement("ac_winfast_loop",100);
 			acquiredAchievements.Add(getAchievementByIosId("ac_winfast_loop"));

@@ -30,6 +30,7 @@ public class AndroidGame : MonoBehaviour, OnStateLoadedListener {
 	public static int PlayerRank;
 	void Awake()
 	{
+		instance = this;
 		// Both IDs must be assigned before the default leaderboard is registered below.
 		leaderBoard = "YOUR_LEADERBOARD_ID";
         mleaderBoard = "YOUR_MULTIPLAYER_LEADERBOARD_ID"; 

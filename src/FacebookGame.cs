@@ -132,20 +132,21 @@ public class FacebookGame : Singleton<FacebookGame>
                     GA.API.Design.NewEvent("FB Login", 1.0f);
                     menuManager.Fsm.Event("FB logged");
                 }
-                else
+
+                int rewarded = PlayerPrefs.GetInt("pp_fb_reward", -1);
+                if (rewarded <= -1)
                 {
-                    int rewarded = PlayerPrefs.GetInt("pp_fb_reward");
-                    if (rewarded <= -1)
+                    int gp = PlayerPrefs.GetInt("pp_gene_points");
+                    gp += 1000;
+
+                    PlayerPrefs.SetInt("pp_gene_points", gp);
+                    PlayerPrefs.SetInt("pp_fb_reward", 1);
+
+                    if (menuManager)
                     {
-                        int gp = PlayerPrefs.GetInt("pp_gene_points");
-                        gp += 1000;
-
-                        PlayerPrefs.SetInt("pp_gene_points", gp);
-                        PlayerPrefs.SetInt("pp_fb_reward", 1);
-
                         menuManager.Fsm.GetFsmInt("gene_points_i").Value = gp;
-
                     }
+
                 }
 
                 // Resumes the share that triggered the login. Each share method resets nextAction
@@ -444,7 +445,10 @@ public class FacebookGame : Singleton<FacebookGame>
                 gp += invited * 150;
                 PlayerPrefs.SetInt("pp_gene_points", gp);
 
-                menuManager.Fsm.GetFsmInt("gene_points_i").Value = gp;
+                if (menuManager)
+                {
+                    menuManager.Fsm.GetFsmInt("gene_points_i").Value = gp;
+                }
                 Debug.Log("Invited:" + invited + " friends");
 
             }
@@ -519,7 +523,10 @@ public class FacebookGame : Singleton<FacebookGame>
                 {
                     gp += 500;
                     PlayerPrefs.SetInt("pp_gene_points", gp);
-                    menuManager.Fsm.GetFsmInt("gene_points_i").Value = gp;
+                    if (menuManager)
+                    {
+                        menuManager.Fsm.GetFsmInt("gene_points_i").Value = gp;
+                    }
                     sharedReward = 1;
                     PlayerPrefs.SetInt("pp_rewardforsharing", sharedReward);
                 }
@@ -599,6 +606,10 @@ public class FacebookGame : Singleton<FacebookGame>
                 // repeatable and one-off ones.
                 gp += getAchievementByIosId(achievementId).AchievementReward;
                 PlayerPrefs.SetInt("pp_gene_points", gp);
+                if (menuManager)
+                {
+                    menuManager.Fsm.GetFsmInt("gene_points_i").Value = gp;
+                }
                 achievementId = null;
                 Singleton<GameController>.Instance.ACManager.Fsm.Event("next_ac_view");
             }

@@ -31,7 +31,7 @@ public class GameStats
     public override string ToString()
     {
         string mins = Mathf.Floor(TimePlayed/60).ToString("00");
-        string secs = (TimePlayed%60).ToString("00");
+        string secs = Mathf.Floor(TimePlayed%60).ToString("00");
 
         return string.Format(
             "SCORE:{0}, Virions spawned: {1}, Virions killed: {2}, Cells Captured: {3}, Cells Lost: {4}, Time played: {5}:{6}",Score, VirionsSpawned, VirionsKilled,

@@ -211,10 +211,10 @@ public class HUDController : Singleton<HUDController>
             {
                 Cell component = transform.GetComponent(typeof (Cell)) as Cell;
 
-                Transform transform2 = PoolManager.Pools["GUIPool"].Spawn("HUD_Line", component.transform.position, Quaternion.identity);
-                transform2.localScale = new Vector3(1,1,1);
                 if (!this._selectLines.ContainsKey(component.CellId))
                 {
+                    Transform transform2 = PoolManager.Pools["GUIPool"].Spawn("HUD_Line", component.transform.position, Quaternion.identity);
+                    transform2.localScale = new Vector3(1,1,1);
                     this._selectLines.Add(component.CellId, transform2);
                 }
             }

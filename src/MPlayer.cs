@@ -75,7 +75,7 @@ public class MPlayer : MonoBehaviour
         float virionsPower = 0; //Virion-attackers power.
         float attackCoef = UnityEngine.Random.Range(0.4f, 0.7f); //Concentrate the attack on the percentage.
 
-        var startCell = myCells[UnityEngine.Random.Range(0, myCells.Count - 1)]; //Attack-cell is not necessarily the strongest.
+        var startCell = myCells[UnityEngine.Random.Range(0, myCells.Count)]; //Attack-cell is not necessarily the strongest.
         startCells.Add(startCell);
         // This re-sorts myCells by distance from startCell, so helpers are taken nearest first and
         // the virion order is lost.

@@ -145,7 +145,7 @@ public class MVirion : MonoBehaviour {
 			transform.localScale = new Vector3(transform.localScale.x + scX, transform.localScale.y - scY) ;
 			if(transform.localScale.x >= _scaleXMax){
 				_scalingOut = false;
-				transform.localScale.Scale(new Vector3(_scaleXMax, _scaleYMin));
+				transform.localScale = new Vector3(_scaleXMax, _scaleYMin);
 			}
 			// Velocity follows the stretch fraction: x = 1.65 is halfway, giving 0.25 * speed
 			// while stretching and 0.5 * speed while contracting.
@@ -155,7 +155,7 @@ public class MVirion : MonoBehaviour {
 			transform.localScale = new Vector3(transform.localScale.x - scX, transform.localScale.y + scY);
 			if(transform.localScale.x <= _scaleXMin){
 				_scalingOut = true;
-				transform.localScale.Scale(new Vector3(_scaleXMin, _scaleYMax));
+				transform.localScale = new Vector3(_scaleXMin, _scaleYMax);
             }
 			_velocity = ((transform.localScale.x - _scaleXMin)/(_scaleXMax - _scaleXMin)) * _speed;
 		}
@@ -175,6 +175,7 @@ public class MVirion : MonoBehaviour {
 
             PhotonSingleton<MGameController>.Instance.getPlayerByGenome(_carryingGenome).virionsOnScene--;
             PoolManager.Pools["GUIPool"].Despawn(transform);
+            return;
         }
 
         foreach(var cell in PhotonSingleton<MCellsController>.Instance.GameCells.Values){

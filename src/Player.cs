@@ -79,7 +79,7 @@ public class Player : MonoBehaviour
         float virionsPower = 0; //Virion-attackers power.
         float attackCoef = UnityEngine.Random.Range(0.4f, 0.7f); //Concentrate the attack on the percentage.
 
-        var startCell = myCells[UnityEngine.Random.Range(0, myCells.Count - 1)]; //Attack-cell is not necessarily the strongest.
+        var startCell = myCells[UnityEngine.Random.Range(0, myCells.Count)]; //Attack-cell is not necessarily the strongest.
         startCells.Add(startCell);
         SortTargetsByDistance(startCell, myCells);
         virionsPower = startCell.VirionsCount * attackCoef;

@@ -142,7 +142,7 @@ public class Virion : MonoBehaviour {
 			this.transform.localScale = new Vector3(this.transform.localScale.x + scaleXDiff, this.transform.localScale.y - scaleYDiff);
             if(this.transform.localScale.x >= _scaleXMax) {
 				this._scalingOut = false;
-				this.transform.localScale.Scale(new Vector3(_scaleXMax,_scaleYMin));
+				this.transform.localScale = new Vector3(_scaleXMax,_scaleYMin);
             }
 			// Velocity follows the stretch, so the virion surges and slows. While stretching it
 			// peaks at half speed, and while contracting at full speed.
@@ -151,7 +151,7 @@ public class Virion : MonoBehaviour {
 			this.transform.localScale = new Vector3(this.transform.localScale.x - scaleXDiff, this.transform.localScale.y + scaleYDiff);
 			if(this.transform.localScale.x <= _scaleXMin) {
                 this._scalingOut = true;
-				this.transform.localScale.Scale(new Vector3(_scaleXMin,_scaleYMax));
+				this.transform.localScale = new Vector3(_scaleXMin,_scaleYMax);
             }
             this._velocity = ((this.transform.localScale.x - _scaleXMin)/(_scaleXMax - _scaleXMin)) * this._speed;
         }
@@ -171,6 +171,7 @@ public class Virion : MonoBehaviour {
 			isActive = false;
 			Singleton<GameController>.Instance.getPlayerByGenome(_carryingGenome).virionsOnScene--;
 			PoolManager.Pools["GUIPool"].Despawn(this.transform);
+			return;
 		}
         foreach(Cell cell in Singleton<CellsController>.Instance.GameCells.Values){
             float rad = cell.radius;

@@ -36,6 +36,18 @@ public class BattleTests : SceneTest
     }
 
     [Fact]
+    public void ATapAgainOnTheSelectedCellLeavesNoLineAfterTheAttack()
+    {
+        Start(1);
+        Tap(Cell(1));
+        Tap(Cell(1));
+        Tap(Cell(2));
+        Scene.Wait(1);
+
+        Assert.Null(GameObject.Find("HUD_Line"));
+    }
+
+    [Fact]
     public void AnAIPlayerLeftToRunCapturesACell()
     {
         Start(1);

@@ -10,10 +10,10 @@ public class EndTests : SceneTest
         get { return GameController.Instance.dataMaps; }
     }
 
-    private static void Calculate()
+    private static void Calculate(int win = 1, float timePlayed = 60)
     {
-        // A win that meets none of the repeatable achievements.
-        var stats = new GameStats { Win = 1, TimePlayed = 60, CellsLost = 1, TotalCells = 5 };
+        // By default a win that meets none of the repeatable achievements.
+        var stats = new GameStats { Win = win, TimePlayed = timePlayed, CellsLost = 1, TotalCells = 5 };
         Object.FindObjectOfType<AchievmentsController>().calculateAchievments(stats);
     }
 
@@ -110,5 +110,16 @@ public class EndTests : SceneTest
 
         Assert.True(Acquired("ac_winrow_loop"));
         Assert.Equal(0, Maps.ProgressWins);
+    }
+
+    [Fact]
+    public void OnlyAWonBattleCountsAsFast()
+    {
+        Start(1);
+        Calculate(0, 20);
+        Assert.False(Acquired("ac_winfast_loop"));
+
+        Calculate(1, 20);
+        Assert.True(Acquired("ac_winfast_loop"));
     }
 }

@@ -28,13 +28,14 @@ public class MenuTests : SceneTest
         Start(1);
         Invite("11", "12", "13");
         Assert.True(FB.IsLoggedIn);
-        Assert.Equal(450, GenePoints);
-        Assert.Equal(450, MenuInt("gene_points_i").Value);
+        // The first sign-in pays 1000.
+        Assert.Equal(1000 + 450, GenePoints);
+        Assert.Equal(1000 + 450, MenuInt("gene_points_i").Value);
 
         Invite("12", "14");
-        Assert.Equal(600, GenePoints);
+        Assert.Equal(1000 + 600, GenePoints);
         Invite();
-        Assert.Equal(600, GenePoints);
+        Assert.Equal(1000 + 600, GenePoints);
     }
 
     [Fact]
@@ -43,10 +44,10 @@ public class MenuTests : SceneTest
         Start(1);
         Call("FacebookGame", "postFbFeed");
         Call("FacebookGame", "postFbFeed");
-        Assert.Equal(500, GenePoints);
+        Assert.Equal(1000 + 500, GenePoints);
 
         Call("FacebookGame", "postAchievementFeed", "ac_win_10");
-        Assert.Equal(750, GenePoints);
+        Assert.Equal(1000 + 750, GenePoints);
         Assert.Contains("FSM ACManager: next_ac_view", log.ToString());
     }
 
