@@ -73,9 +73,9 @@ public class Cell : MonoBehaviour
             Singleton<CellsController>.Instance.virionSound.Play();
         }
 
-        float fighterDelendenBonus = 1+0.5f*_cellGenome.Defense;
+        float enemyDefenseModifier = 1+0.5f*_cellGenome.Defense;
         if (CellType == CellType.DEFENSE)
-            fighterDelendenBonus = 1 + 1f * _cellGenome.Defense;
+            enemyDefenseModifier = 1 + 1f * _cellGenome.Defense;
 
         if(_cellGenome.Equals(genome))
         {
@@ -83,7 +83,7 @@ public class Cell : MonoBehaviour
 	    }
         else
         {
-            if ((attackValue - Mathf.Abs(fighterDelendenBonus - 1f)) > _cellVirionsCount)
+            if ((attackValue - Mathf.Abs(enemyDefenseModifier - 1f)) > _cellVirionsCount)
             {
                 if (GameController.Instance.getPlayerByGenome(CellGenome) != null)
                     GameController.Instance.getPlayerByGenome(CellGenome).PlayerGameStats.CellsLost++;
@@ -93,7 +93,7 @@ public class Cell : MonoBehaviour
                 {
                     HUDController.Instance.cellLost(this);
                 }  
-                _cellVirionsCount = ((attackValue - Mathf.Abs(fighterDelendenBonus - 1f)) - _cellVirionsCount) / attackValue;
+                _cellVirionsCount = ((attackValue - Mathf.Abs(enemyDefenseModifier - 1f)) - _cellVirionsCount) / attackValue;
                 CellGenome = genome;
                 StopCoroutine("Replicate");
                 StartCoroutine("Replicate");
@@ -118,7 +118,7 @@ public class Cell : MonoBehaviour
             }
             else
             {
-                if ((attackValue - Mathf.Abs(fighterDelendenBonus - 1f)) == _cellVirionsCount)
+                if ((attackValue - Mathf.Abs(enemyDefenseModifier - 1f)) == _cellVirionsCount)
                 {
                     if (GameController.Instance.getPlayerByGenome(genome) != null)
                         GameController.Instance.getPlayerByGenome(genome).PlayerGameStats.VirionsKilled += 1;
@@ -126,11 +126,11 @@ public class Cell : MonoBehaviour
                     CellGenome = CellsController.Instance.genericGenome;
                     _cellVirionsCount = 0;
                 }
-                else if ((attackValue - Mathf.Abs(fighterDelendenBonus - 1f)) < _cellVirionsCount)
+                else if ((attackValue - Mathf.Abs(enemyDefenseModifier - 1f)) < _cellVirionsCount)
                 {
                     if (GameController.Instance.getPlayerByGenome(genome) != null)
                         GameController.Instance.getPlayerByGenome(genome).PlayerGameStats.VirionsKilled += 1;
-                    _cellVirionsCount -= (attackValue - Mathf.Abs(fighterDelendenBonus - 1f));
+                    _cellVirionsCount -= (attackValue - Mathf.Abs(enemyDefenseModifier - 1f));
                 }
             }
 	    }
@@ -142,12 +142,12 @@ public class Cell : MonoBehaviour
 		while (true)
 		{
             var vitalityModifier = Mathf.Min(1,_cellGenome.Vitality);
-            float reproductionTIme = 0.5f + 1.0f * (1f - (0.5f + 0.5f * vitalityModifier));
+            float reproductionTime = 0.5f + 1.0f * (1f - (0.5f + 0.5f * vitalityModifier));
 		    if (_cellType == CellType.VITALITY)
 		    {
-		        reproductionTIme = reproductionTIme/2;
+		        reproductionTime = reproductionTime/2;
 		    }
-            yield return new WaitForSeconds(reproductionTIme);
+            yield return new WaitForSeconds(reproductionTime);
             if (_cellVirionsCount < maxVirions)
             {
                 _cellVirionsCount++;
@@ -316,10 +316,7 @@ public class Cell : MonoBehaviour
         {
             if (CellId==1 || CellId == 2 || CellId == 3 || CellId == 4 || CellId == 5)
             {
-                GameObject imgs =
-                                (GameObject)
-                                    Instantiate(Resources.Load("Prefabs/Hud/HUD_Notification", typeof(GameObject)));
-                notificationHud = imgs;
+                notificationHud = (GameObject) Instantiate(Resources.Load("Prefabs/Hud/HUD_Notification", typeof(GameObject)));
                 notificationHud.transform.parent = transform;
                 notificationHud.transform.position = transform.position;
             }

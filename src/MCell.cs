@@ -150,13 +150,13 @@ public class MCell : Photon.MonoBehaviour
             float vitalityModifier = Mathf.Min(1, _cellGenome.Vitality);
             // Interval is 1 - 0.5 * vitality, with vitality capped at 1: from 1 s at 0 down to 0.5
             // s at 1. VITALITY cells halve it to 0.25–0.5 s.
-            float reproductionTIme = 0.5f + 1 * (1 - (0.5f + 0.5f * vitalityModifier));
+            float reproductionTime = 0.5f + 1 * (1 - (0.5f + 0.5f * vitalityModifier));
             if (_cellType == CellType.VITALITY)
             {
-                reproductionTIme /= 2;
+                reproductionTime /= 2;
             }
 
-            yield return new WaitForSeconds(reproductionTIme);
+            yield return new WaitForSeconds(reproductionTime);
             if (_cellVirionsCount < maxVirions)
             {
                 _cellVirionsCount++;
