@@ -50,8 +50,7 @@ public class HUDController : Singleton<HUDController>
             launchAttack = false;
             foreach (int key in _selectedCells.Keys)
             {
-                int destroyCell = key;
-                GameController.Instance.startAttack(CellsController.Instance.getCell(destroyCell),
+                GameController.Instance.startAttack(CellsController.Instance.getCell(key),
                     CellsController.Instance.getCell(cellTargetId));
                 
             }
@@ -67,12 +66,12 @@ public class HUDController : Singleton<HUDController>
 
     public void ShowSelection(int cellId, Transform cell)
     {
-        Transform transform = PoolManager.Pools["GUIPool"].Spawn("HUD_Select", cell.position, Quaternion.identity);
-        var component = transform.GetComponent(typeof(CellSelector)) as CellSelector;
-        component.target = cell;
-        transform.localScale = cell.localScale;
-        iTween.ScaleFrom(transform.gameObject,iTween.Hash("scale",transform.localScale*1.2f,"time", 0.5f));
-        this._selections.Add(cellId, transform);
+        Transform selection = PoolManager.Pools["GUIPool"].Spawn("HUD_Select", cell.position, Quaternion.identity);
+        var selector = selection.GetComponent(typeof(CellSelector)) as CellSelector;
+        selector.target = cell;
+        selection.localScale = cell.localScale;
+        iTween.ScaleFrom(selection.gameObject,iTween.Hash("scale",selection.localScale*1.2f,"time", 0.5f));
+        this._selections.Add(cellId, selection);
 
         if (selectAudio)
             selectAudio.Play();
@@ -80,10 +79,10 @@ public class HUDController : Singleton<HUDController>
 
     public void ShowTarget(Transform cell)
     {
-        Transform transform = PoolManager.Pools["GUIPool"].Spawn("HUD_Target", cell.position, Quaternion.identity);
-        transform.localScale = cell.localScale;
+        Transform target = PoolManager.Pools["GUIPool"].Spawn("HUD_Target", cell.position, Quaternion.identity);
+        target.localScale = cell.localScale;
 
-        iTween.ScaleFrom(transform.gameObject, iTween.Hash("scale", transform.localScale * 1.2f,"oncomplete","DespawnT","oncompletetarget", this.gameObject,"oncompleteparams",transform,"time", 0.5f));
+        iTween.ScaleFrom(target.gameObject, iTween.Hash("scale", target.localScale * 1.2f,"oncomplete","DespawnT","oncompletetarget", this.gameObject,"oncompleteparams",target,"time", 0.5f));
     }
 
     public void clearInput()
@@ -91,9 +90,9 @@ public class HUDController : Singleton<HUDController>
         cellTargetId = -1;
         isDragging = false;
 
-        foreach (Transform transform in this._selections.Values)
+        foreach (Transform selection in this._selections.Values)
         {
-            PoolManager.Pools["GUIPool"].Despawn(transform);
+            PoolManager.Pools["GUIPool"].Despawn(selection);
         }
         _selectedCells.Clear();
         _selections.Clear();
@@ -104,11 +103,11 @@ public class HUDController : Singleton<HUDController>
     {
         try
         {
-            foreach (Transform transform in this._selectLines.Values)
+            foreach (Transform line in this._selectLines.Values)
             {
-                transform.position = new Vector3(0, 0, 0);
-                transform.localScale = new Vector3(1, 1, 1);
-                PoolManager.Pools["GUIPool"].Despawn(transform);
+                line.position = new Vector3(0, 0, 0);
+                line.localScale = new Vector3(1, 1, 1);
+                PoolManager.Pools["GUIPool"].Despawn(line);
             }
         }
         catch (Exception e)
@@ -140,8 +139,8 @@ public class HUDController : Singleton<HUDController>
         this.fingerPos = cCamera.ScreenToWorldPoint(e.Position);
         if (e.Selection != null)
         {
-            Cell component = e.Selection.collider.GetComponent(typeof (Cell)) as Cell;
-            if (component == null)
+            Cell cell = e.Selection.collider.GetComponent(typeof (Cell)) as Cell;
+            if (cell == null)
             {
                 isDragging = false;
                 return;
@@ -155,20 +154,20 @@ public class HUDController : Singleton<HUDController>
                     return;
                 }
             }
-            if (component.notificationHud != null)
+            if (cell.notificationHud != null)
             {
-                DestroyImmediate(component.notificationHud);
+                DestroyImmediate(cell.notificationHud);
             }
-            if (component.CellGenome.Equals(GameController.Instance.RealPlayer.PlayerGenome) &&
-                !_selectedCells.ContainsKey(component.CellId))
+            if (cell.CellGenome.Equals(GameController.Instance.RealPlayer.PlayerGenome) &&
+                !_selectedCells.ContainsKey(cell.CellId))
             {
-                this._selectedCells.Add(component.CellId, component.transform);
-                this.ShowSelection(component.CellId, component.transform);
+                this._selectedCells.Add(cell.CellId, cell.transform);
+                this.ShowSelection(cell.CellId, cell.transform);
                 if (GameController.Instance.TutorialMode)
                 {
                     if (GameController.Instance.tutorialState.Equals(TutorialState.TAP_1))
                     {
-                        if (component.isStart)
+                        if (cell.isStart)
                         {
                             GameController.Instance.tutorialState = TutorialState.DESELECT_2;
                             GameController.Instance.callTutorialFSM();
@@ -180,11 +179,11 @@ public class HUDController : Singleton<HUDController>
                     }
                 }
             }
-            if (_selectedCells.ContainsKey(component.CellId) && !_selectLines.ContainsKey(component.CellId))
+            if (_selectedCells.ContainsKey(cell.CellId) && !_selectLines.ContainsKey(cell.CellId))
             {
-                Transform transform = PoolManager.Pools["GUIPool"].Spawn("HUD_Line", component.transform.position,
+                Transform line = PoolManager.Pools["GUIPool"].Spawn("HUD_Line", cell.transform.position,
                     Quaternion.identity);
-                _selectLines.Add(component.CellId, transform);
+                _selectLines.Add(cell.CellId, line);
             }
         }
     }
@@ -207,15 +206,15 @@ public class HUDController : Singleton<HUDController>
         if (this._selectedCells.Count > 0)
         {
             
-            foreach (Transform transform in this._selectedCells.Values)
+            foreach (Transform selected in this._selectedCells.Values)
             {
-                Cell component = transform.GetComponent(typeof (Cell)) as Cell;
+                Cell cell = selected.GetComponent(typeof (Cell)) as Cell;
 
-                if (!this._selectLines.ContainsKey(component.CellId))
+                if (!this._selectLines.ContainsKey(cell.CellId))
                 {
-                    Transform transform2 = PoolManager.Pools["GUIPool"].Spawn("HUD_Line", component.transform.position, Quaternion.identity);
-                    transform2.localScale = new Vector3(1,1,1);
-                    this._selectLines.Add(component.CellId, transform2);
+                    Transform line = PoolManager.Pools["GUIPool"].Spawn("HUD_Line", cell.transform.position, Quaternion.identity);
+                    line.localScale = new Vector3(1,1,1);
+                    this._selectLines.Add(cell.CellId, line);
                 }
             }
         }
@@ -229,8 +228,8 @@ public class HUDController : Singleton<HUDController>
         }
         if (e.Selection != null)
         {
-            Cell component = e.Selection.collider.GetComponent(typeof(Cell)) as Cell;
-            if (component != null)
+            Cell cell = e.Selection.collider.GetComponent(typeof(Cell)) as Cell;
+            if (cell != null)
             {
                 if (GameController.Instance.TutorialMode)
                 {
@@ -240,22 +239,22 @@ public class HUDController : Singleton<HUDController>
                         return;
                     }
                 }
-                if (component.notificationHud != null)
+                if (cell.notificationHud != null)
                 {
-                    DestroyImmediate(component.notificationHud);
+                    DestroyImmediate(cell.notificationHud);
                 }
                 if (GameController.Instance.TutorialMode)
                 {
                     if (GameController.Instance.tutorialState.Equals(TutorialState.TAP_1))
                     {
-                        if (component.isStart)
+                        if (cell.isStart)
                         {
                             GameController.Instance.tutorialState = TutorialState.DESELECT_2;
                             GameController.Instance.callTutorialFSM();
                         }
                     }
                 }
-                if (GameController.Instance.TutorialMode && _selectedCells.Count == 3 && GameController.Instance.tutorialState.Equals(TutorialState.SELECTDRAG_3_CELLS_6) && isDragging && !component.CellGenome.Equals(GameController.Instance.RealPlayer.PlayerGenome))
+                if (GameController.Instance.TutorialMode && _selectedCells.Count == 3 && GameController.Instance.tutorialState.Equals(TutorialState.SELECTDRAG_3_CELLS_6) && isDragging && !cell.CellGenome.Equals(GameController.Instance.RealPlayer.PlayerGenome))
                 {
                     GameController.Instance.tutorialState = TutorialState.ATTACK_NEUTRAL_7;
                 }
@@ -267,7 +266,7 @@ public class HUDController : Singleton<HUDController>
                         return;
                     }
                 }
-                if (_selectedCells.Count > 0 && !component.CellGenome.Equals(GameController.Instance.RealPlayer.PlayerGenome))
+                if (_selectedCells.Count > 0 && !cell.CellGenome.Equals(GameController.Instance.RealPlayer.PlayerGenome))
                 {
                     if (GameController.Instance.TutorialMode && GameController.Instance.tutorialState.Equals(TutorialState.DESELECT_2))
                     {
@@ -283,19 +282,19 @@ public class HUDController : Singleton<HUDController>
                         clearInput();
                         return;
                     }
-                    cellTargetId = component.CellId;
+                    cellTargetId = cell.CellId;
                     launchAttack = true;
                     if (attackAudio)
                         attackAudio.Play();
                     
-                    ShowTarget(component.transform);
+                    ShowTarget(cell.transform);
                 }
-                if (!_selectedCells.ContainsKey(component.CellId))
+                if (!_selectedCells.ContainsKey(cell.CellId))
                 {
-                    if (component.CellGenome.Equals(GameController.Instance.RealPlayer.PlayerGenome))
+                    if (cell.CellGenome.Equals(GameController.Instance.RealPlayer.PlayerGenome))
                     {
-                        this._selectedCells.Add(component.CellId, component.transform);
-                        this.ShowSelection(component.CellId, component.transform);
+                        this._selectedCells.Add(cell.CellId, cell.transform);
+                        this.ShowSelection(cell.CellId, cell.transform);
                         if (GameController.Instance.TutorialMode)
                         {
                             if (_selectedCells.Count == 2 && GameController.Instance.tutorialState.Equals(TutorialState.SELECT_2_CELLS_4))
@@ -309,14 +308,14 @@ public class HUDController : Singleton<HUDController>
                 {
                     if (_selectedCells.Count == 1)
                     {
-                        if (_selectedCells.ContainsKey(component.CellId))
+                        if (_selectedCells.ContainsKey(cell.CellId))
                         {
                             return;
                         }
                     }
                     if (_selectedCells.Count > 1)
                     {
-                        if (_selectedCells.ContainsKey(component.CellId))
+                        if (_selectedCells.ContainsKey(cell.CellId))
                         {
                             if (GameController.Instance.TutorialMode)
                             {
@@ -325,7 +324,7 @@ public class HUDController : Singleton<HUDController>
                                     return;
                                 }
                             }
-                            cellTargetId = component.CellId;
+                            cellTargetId = cell.CellId;
                             launchAttack = true;
                             if (attackAudio)
                                 attackAudio.Play();
