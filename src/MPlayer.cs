@@ -83,12 +83,10 @@ public class MPlayer : MonoBehaviour
         virionsPower = startCell.VirionsCount * attackCoef;
 
 
-        float time;
         foreach (var enemyCell in enemyCells)
         {
             var distance = Vector2.Distance(startCell.transform.position, enemyCell.transform.position); //Remoteness
-            var time2 = distance / speed; //Time to fly.
-            time = time2; //Time to fly.
+            var time = distance / speed; //Time to fly.
             // Keeps only enemies reachable in under 2.5 s. At Speed 0.5 the speed is (150 + 100) /
             // 2 = 125, so the range is 312.5 units.
             if (1 > time / 2.5f)
@@ -132,9 +130,9 @@ public class MPlayer : MonoBehaviour
         // Attacks launch only when the estimated power strictly exceeds the target's count.
         if (virionsPower > attackCell.VirionsCount)
         {
-            foreach (var startCell2 in startCells)
+            foreach (var fromCell in startCells)
             {
-                PhotonSingleton<MGameController>.Instance.startAttack(startCell2.CellId, attackCell.CellId);
+                PhotonSingleton<MGameController>.Instance.startAttack(fromCell.CellId, attackCell.CellId);
             }
         }
 

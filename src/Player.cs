@@ -85,12 +85,10 @@ public class Player : MonoBehaviour
         virionsPower = startCell.VirionsCount * attackCoef;
 
 
-        float time;
         foreach (var enemyCell in enemyCells)
         {
             var distance = Vector2.Distance(startCell.transform.position, enemyCell.transform.position); //Remoteness
-            var time2 = distance / speed; //Time to fly.
-            time = time2; //Time to fly.
+            var time = distance / speed; //Time to fly.
             // The reach grows with the wait: flight time must be under 2.5 × difficultyWaitTime. A
             // 2 s wait at speed 125 allows 625 units.
             if (difficultyWaitTime > time / 2.5f)
@@ -126,9 +124,9 @@ public class Player : MonoBehaviour
 
         if (virionsPower > attackCell.VirionsCount)
         {
-            foreach (var startCell2 in startCells)
+            foreach (var fromCell in startCells)
             {
-                Singleton<GameController>.Instance.startAttack(startCell2, attackCell);
+                Singleton<GameController>.Instance.startAttack(fromCell, attackCell);
             }
         }
 
