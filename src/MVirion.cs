@@ -122,7 +122,7 @@ public class MVirion : MonoBehaviour {
             setOvAngle(_orientationVectorAngle + _angularVelocity * Time.deltaTime);
             transform.rotation = Quaternion.Euler(new Vector3(0, 0, _orientationVectorAngle));
             transform.Translate(Vector3.right * _velocity * Time.deltaTime);
-            ttl += 1f * Time.deltaTime;
+            ttl += Time.deltaTime;
         }
 
 
@@ -225,12 +225,11 @@ public class MVirion : MonoBehaviour {
 	}
 	
 	bool isLeft(Vector2 vector1, Vector2 vector2) {
-		return cross(vector1, vector2) >= 0 ? true : false;
+		return cross(vector1, vector2) >= 0;
 	}
 	
 	public float cross(Vector2 oVector, Vector2 vector) {
-		float result = oVector.x * vector.y - oVector.y * vector.x;
-		return result;
+		return oVector.x * vector.y - oVector.y * vector.x;
 	}
 	
 	public Vector2 normal(Vector2 vec) {
@@ -238,8 +237,7 @@ public class MVirion : MonoBehaviour {
 	}
 	
 	public float dot(Vector2 v1, Vector2 v2) {
-		float result = v1.x * v2.x + v1.y * v2.y;
-		return result;
+		return v1.x * v2.x + v1.y * v2.y;
 	}
 	
 	public float getAngle(Vector2 vector) {

@@ -118,7 +118,7 @@ public class Virion : MonoBehaviour {
 			transform.Translate(Vector3.right * this._velocity * Time.deltaTime);
 
 			// The lifetime counts only while the virion is active.
-			ttl += 1f * Time.deltaTime;
+			ttl += Time.deltaTime;
 		}
 	}
     
@@ -127,8 +127,8 @@ public class Virion : MonoBehaviour {
 		if(this._targetCell == null){
 			return;
 		}
-        Vector2 tempNewTV = this._targetCellPos + this._offsetVector;
-        Vector2 targetVector = (tempNewTV - (Vector2)this.transform.position).normalized;
+        Vector2 targetPos = this._targetCellPos + this._offsetVector;
+        Vector2 targetVector = (targetPos - (Vector2)this.transform.position).normalized;
         
         float scaleXDiff =0.0f;
         float scaleYDiff =0.0f;
@@ -212,12 +212,11 @@ public class Virion : MonoBehaviour {
 	
 	private bool isLeft(Vector2 vector1, Vector2 vector2){
 		// A cross product of zero, meaning the cell is dead ahead or behind, counts as left.
-		return (this.cross(vector1,vector2) >=0) ? true : false;
+		return this.cross(vector1,vector2) >=0;
 	}
 
 	public float cross(Vector2 oVector, Vector2 vector){
-		float result = oVector.x * vector.y - oVector.y * vector.x;
-		return result;
+		return oVector.x * vector.y - oVector.y * vector.x;
 	}
 
 	public Vector2 normal(Vector2 vec){
@@ -225,8 +224,7 @@ public class Virion : MonoBehaviour {
 	}
 
 	public float dot(Vector2 v1, Vector2 v2){
-		float result = v1.x*v2.x + v1.y*v2.y;
-		return result;
+		return v1.x*v2.x + v1.y*v2.y;
 	}
 
     public float getAngle(Vector2 vector){
