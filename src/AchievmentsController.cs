@@ -38,10 +38,10 @@ public class AchievmentsController:MonoBehaviour
 	{
 		// Each category has five slots, one per tier, with slot 0 holding the smallest threshold.
 		// Keys never saved default to zeros.
-		virionsAch = PlayerPrefsX.GetFloatArray ("virionsAch", (float)0, 5);
-		capturedCellsAch = PlayerPrefsX.GetFloatArray ("capturedCellsAch", (float)0, 5);
-		totalWinsAch = PlayerPrefsX.GetFloatArray ("totalWinsAch", (float)0, 5);
-		totalGenePointsAch = PlayerPrefsX.GetFloatArray ("totalGenePointsAch", (float)0, 5);
+		virionsAch = PlayerPrefsX.GetFloatArray ("virionsAch", 0f, 5);
+		capturedCellsAch = PlayerPrefsX.GetFloatArray ("capturedCellsAch", 0f, 5);
+		totalWinsAch = PlayerPrefsX.GetFloatArray ("totalWinsAch", 0f, 5);
+		totalGenePointsAch = PlayerPrefsX.GetFloatArray ("totalGenePointsAch", 0f, 5);
 		// Twenty-five flags, 0 meaning not yet unlocked and 1 meaning unlocked.
 		acquiredAchievments = PlayerPrefsX.GetIntArray ("acquiredAchievments", 0, 25);
 	}

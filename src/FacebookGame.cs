@@ -1,5 +1,4 @@
 using UnityEngine;
-using System;
 using Facebook.MiniJSON;
 using Facebook;
 using System.Collections.Generic;
@@ -53,7 +52,7 @@ public class FacebookGame : Singleton<FacebookGame>
 
         // Capacity 500 must match the 500 bound checked in isUserInvited, or stored indices could
         // fall outside the array.
-        invitedUsers = PlayerPrefsX.GetStringArray(Convert.ToString("invitedUsers"), string.Empty, 500);
+        invitedUsers = PlayerPrefsX.GetStringArray("invitedUsers", string.Empty, 500);
         curInvitedUser = PlayerPrefs.GetInt("curInvitedUser", 0);
     }
 
@@ -487,7 +486,6 @@ public class FacebookGame : Singleton<FacebookGame>
         }
         else
         {
-            this.achievementId = achievementId;
             nextAction = NextAction.SHARE;
             fbLogin();
         }
