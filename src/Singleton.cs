@@ -14,7 +14,7 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
         {
             if (_instance == null)
             {
-                _instance = (T) FindObjectOfType(typeof(T));
+                _instance = FindObjectOfType<T>();
                 if (_instance == null)
                 {
                     _instance = new GameObject(typeof(T).Name).AddComponent<T>();
